@@ -15,7 +15,7 @@ namespace SendGridManager.Commons
         {
             Environment.SetEnvironmentVariable("ApiEmailProvekv3",
                 "YOUR_SENDGRID_API_KEY");
-            return Task.FromResult(new SendGridClient(Environment.GetEnvironmentVariable("ApiEmailProvekv3")));
+            return Task.FromResult(new SendGridClient(Environment.GetEnvironmentVariable("ApiEmailProvekv3"), Environment.GetEnvironmentVariable("SendGridHost")));
         }
     }
 }
