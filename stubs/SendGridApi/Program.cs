@@ -1,5 +1,5 @@
-// Stand-in for SendGrid's server, not SendGrid's code: a local HTTP listener that answers
-// POST /v3/mail/send as the v3 Web API does, checking the fields a mail needs, and keeps each accepted mail.
+// Stand-in for SendGrid's server, not SendGrid's code: a local HTTP listener that answers every
+// request as the v3 Web API's POST /v3/mail/send does, checking the fields a mail needs, and keeps each accepted mail.
 using System;
 using System.Collections.Generic;
 using System.IO;
