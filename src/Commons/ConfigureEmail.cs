@@ -49,7 +49,7 @@ namespace SendGridManager.Commons
 		/// </summary>
 		public Task<IEnumerable<string>> SanitizeCcsEmail(string[] arrTo, string[] arrToCc)
 		{
-			return Task.FromResult(arrToCc.Where(x => !arrTo.Contains(x)).Select(x => x));
+			return Task.FromResult(arrToCc.Where(x => !arrTo.Contains(x)));
 		}
 
 		/// <summary>
@@ -58,7 +58,7 @@ namespace SendGridManager.Commons
 		/// </summary>
 		public Task<IEnumerable<string>> SanitizeCcsEmail(List<string> listTo, List<string> listCc)
 		{
-			return Task.FromResult(listCc.Where(x => !listTo.Contains(x)).Select(x => x));
+			return Task.FromResult(listCc.Where(x => !listTo.Contains(x)));
 		}
 	}
 }
